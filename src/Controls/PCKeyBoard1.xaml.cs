@@ -78,6 +78,11 @@ namespace JalroDor.Controls {
             this.InitializeComponent();
         }
         
+        private void PCKeyBoard_Activated(object sender, EventArgs e) {
+            // Shown again after each Hide, so it is placed beside its input every time.
+            this.AjustPoint();
+        }
+        
         private void PCKeyBoard_Deactivated(object sender, EventArgs e) {
             // Hiding keeps this instance and its input binding alive for the next Show.
             this.Hide();

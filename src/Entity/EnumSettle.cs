@@ -1,0 +1,10 @@
+namespace JalroDor.Entity
+{
+    /// <summary>
+    /// Settle 输入框的用途
+    /// </summary>
+    public enum EnumSettle
+    {
+        InputAccount
+    }
+}

@@ -244,8 +244,8 @@ namespace JalroDor
                 return;
             }
 
-            Program.SID = long.Parse(BaseService.GetLoginStoreId());
-            Program.SPID = long.Parse(BaseService.GetLoginParentStoreId());
+            long.TryParse(BaseService.GetLoginStoreId(), out Program.SID);
+            long.TryParse(BaseService.GetLoginParentStoreId(), out Program.SPID);
 
             IsLogin = true;
             //验证通过，隐藏登陆窗体，显示主窗体
@@ -303,16 +303,16 @@ namespace JalroDor
                 {
                     Sysparms tempSysparms = new Sysparms(0, Constants.LAST_LOGIN_STORE_ID, sid.ToString());
                     parms.Add(tempSysparms);
+                    BaseService.SetLoginStoreId(sid.ToString());
+                    long sid2 = long.Parse(sid.ToString());
                 }
-                BaseService.SetLoginStoreId(sid.ToString());
-                long sid2 = long.Parse(sid.ToString());
                 JToken spid = jobj["spid"];//上级店号
                 if (spid != null)
                 {
                     Sysparms tempSysparms = new Sysparms(0, Constants.LAST_LOGIN_PARENT_STORE_ID, spid.ToString());
                     parms.Add(tempSysparms);
+                    BaseService.SetLoginParentStoreId(spid.ToString());
                 }
-                BaseService.SetLoginParentStoreId(spid.ToString());
 
                 JObject shop = (JObject)jobj["store"];
                 if (shop != null)
@@ -466,6 +466,7 @@ namespace JalroDor
         /// <returns></returns>
         private Boolean CheckIsOnLine()
         {
+            IsOnLine = false;
             Thread t1 = (new Thread(() =>
             {
                 Thread_CheckIsOnline();

@@ -80,7 +80,9 @@ namespace JalroDor.Controls {
         
         private void PCKeyBoard_Activated(object sender, EventArgs e) {
             // Shown again after each Hide, so it is placed beside its input every time.
-            this.AjustPoint();
+            if ((this.input != null)) {
+                this.AjustPoint();
+            }
         }
         
         private void PCKeyBoard_Deactivated(object sender, EventArgs e) {
@@ -105,6 +107,9 @@ namespace JalroDor.Controls {
                 int start = 0;
                 if ((this.input != null)) {
                     start = this.input.SelectionStart;
+                }
+                else if ((name != "keyOk") && (name != "keytrans") && (name != "keylet")) {
+                    return;
                 }
                 switch (name)
                 {
@@ -159,7 +164,7 @@ namespace JalroDor.Controls {
                             {
                                 this.mode = 2;
                             }
-                            else
+                            else if ((this.input != null))
                             {
                                 this.input.Text = (this.input.Text + content);
                             }

@@ -122,7 +122,7 @@ namespace JalroDor.Entity
         public virtual decimal RRAmt
         {
             get { return m_RRAmt; }
-            set { m_RRAmt = value; NotifyPropertyChanged("RRAmt"); }
+            set { m_RRAmt = value; NotifyPropertyChanged("RRAmt"); NotifyPropertyChanged("FormatRRAmt"); }
         }
 
         public virtual string FormatRRAmt

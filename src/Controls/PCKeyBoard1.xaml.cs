@@ -104,11 +104,7 @@ namespace JalroDor.Controls {
             if ((obj != null)) {
                 string name = obj.Name;
                 string content = obj.Content.ToString();
-                int start = 0;
-                if ((this.input != null)) {
-                    start = this.input.SelectionStart;
-                }
-                else if ((name != "keyOk") && (name != "keytrans") && (name != "keylet")) {
+                if ((this.input == null) && (name != "keyOk") && (name != "keytrans") && (name != "keylet")) {
                     return;
                 }
                 switch (name)
@@ -195,7 +191,6 @@ namespace JalroDor.Controls {
                             - this.ActualHeight + this.input.ActualHeight));
             this.Left = p.X;
             this.Top = p.Y;
-            p = this.PointToScreen(p);
         }
     }
 }

@@ -500,9 +500,9 @@ namespace JalroDor
             Button btn = e.OriginalSource as Button;
             if (btn != null)
             {
-                String text = btn.Name;
+                String btnName = btn.Name;
                 int index = 0;
-                switch (text)
+                switch (btnName)
                 {
                     case "keyBackspace":
                         switch (enumlogin)
@@ -544,22 +544,18 @@ namespace JalroDor
                         }
                         break;
                     default:
-                        String name = "";
-                        String text2 = "";
-                        name = btn.Content.ToString();
+                        String content = btn.Content.ToString();
                         switch (enumlogin)
                         {
                             case EnumLoginInput.USER:
                                 index = userName.SelectionStart;
-                                text2 = userName.Text.Insert(index, name);
-                                userName.Text = text2;
+                                userName.Text = userName.Text.Insert(index, content);
                                 userName.Focus();
                                 userName.SelectionStart = userName.Text.Length;
                                 break;
                             case EnumLoginInput.PASSWORD:
                                 index = userPwd.SelectionStart;
-                                text2 = userPwd.Text.Insert(index, name);
-                                userPwd.Text = text2;
+                                userPwd.Text = userPwd.Text.Insert(index, content);
                                 userPwd.Focus();
                                 userPwd.SelectionStart = userPwd.Text.Length;
                                 break;

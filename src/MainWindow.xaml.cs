@@ -152,7 +152,7 @@ namespace JalroDor
 
             if (!string.IsNullOrWhiteSpace(account_name))
             {
-                accountName.Text += account_name.ToString();
+                accountName.Text += account_name;
             }
 
             if (!string.IsNullOrWhiteSpace(account_number))
@@ -304,7 +304,6 @@ namespace JalroDor
                     Sysparms tempSysparms = new Sysparms(0, Constants.LAST_LOGIN_STORE_ID, sid.ToString());
                     parms.Add(tempSysparms);
                     BaseService.SetLoginStoreId(sid.ToString());
-                    long sid2 = long.Parse(sid.ToString());
                 }
                 JToken spid = jobj["spid"];//上级店号
                 if (spid != null)
